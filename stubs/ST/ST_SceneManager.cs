@@ -55,7 +55,7 @@ public class ST_SceneManager : MonoBehaviour
 		return SetRoot(UnityEngine.Object.Instantiate(iOriginal));
 	}
 
-	public new T Instantiate<T>(T iOriginal, Vector3 iPosition, Quaternion iRotation) where T : UnityEngine.Object
+	public T Instantiate<T>(T iOriginal, Vector3 iPosition, Quaternion iRotation) where T : UnityEngine.Object
 	{
 		return SetRoot((T)UnityEngine.Object.Instantiate(iOriginal, iPosition, iRotation));
 	}

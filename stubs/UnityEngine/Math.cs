@@ -49,11 +49,6 @@ namespace UnityEngine
 			this = normalized;
 		}
 
-		public static float Dot(Vector3 iA, Vector3 iB)
-		{
-			return iA.x * iB.x + iA.y * iB.y + iA.z * iB.z;
-		}
-
 		public static Vector3 Cross(Vector3 iA, Vector3 iB)
 		{
 			return new Vector3(iA.y * iB.z - iA.z * iB.y, iA.z * iB.x - iA.x * iB.z, iA.x * iB.y - iA.y * iB.x);
