@@ -143,7 +143,7 @@ namespace UnityEngine
 			mActiveSelf = iActive;
 			if (activeInHierarchy)
 			{
-				foreach (Component aComponent in GetComponentsInChildren<Component>())
+				foreach (Component aComponent in GetComponentsInChildren<Component>().Where(c => c.gameObject.activeInHierarchy))
 				{
 					aComponent.CallAwake();
 				}

@@ -90,7 +90,7 @@ namespace UnityEngine
 				{
 					mWaitEnd = Time.time + ((WaitForSeconds)mWait).mSeconds;
 				}
-				if (mWait == null || IsWaiting())
+				if (IsWaiting())
 				{
 					return;
 				}
