@@ -32,9 +32,6 @@ public class RubbleController : MonoBehaviour
 	private void Start()
 	{
 		mRubbles = new List< Rigidbody >();
-		// This runs after SetUp has been called, and overrides the stage minimum cooldown with 5
-		// seconds.
-		mCoolTimeMin = 5.0f;
 	}
 
 	private void Update()

@@ -32,6 +32,23 @@ public class RubbleTests : WorldTest
 	}
 
 	[Fact]
+	public void TheNextDropComesWithinTheStageCooldown()
+	{
+		Stage aStage = ST_Singleton<Stages>.GetInstance().GetCurrent();
+		aStage.RubbleCoolTimeMin = 2.0f;
+		aStage.RubbleCoolTimeMax = 2.0f;
+		ST_Singleton<ST_SceneManager>.GetInstance().RequestScene(Scene.CLIMB_DOWN);
+		while (Rubbles().Length == 0)
+		{
+			Run(0.0334f);
+		}
+		Run(1.9f);
+		Assert.Single(Rubbles());
+		Run(0.2f);
+		Assert.Equal(2, Rubbles().Length);
+	}
+
+	[Fact]
 	public void NothingDropsWhilePausedInTheTutorialOrNotPlaying()
 	{
 		Boot(Scene.CLIMB_DOWN);
