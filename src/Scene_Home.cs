@@ -111,17 +111,12 @@ public class Scene_Home : ST_Scene
 	{
 		ST_UIManager aUIManager = ST_Singleton< ST_UIManager >.GetInstance();
 		ST_SoundManager aSoundManager = ST_Singleton< ST_SoundManager >.GetInstance();
-		ST_SceneManager aSceneManager = ST_Singleton< ST_SceneManager >.GetInstance();
 		
 		if( iParameter == STEZ_Parameter.BOOT )
 		{
 			ST_Singleton< Native >.GetInstance().ScreenTracking( GetID() );
 			ST_Singleton< Products >.GetInstance().SetOpenableDialog( true );
-			// Returning from Credit, the briefing BGM is not restarted.
-			if( !aSceneManager.IsPreviousScene( Scene.CREDIT ) )
-			{
-				aSoundManager.PlayBGM< BGM >( BGM.BRIEFING );
-			}
+			aSoundManager.PlayBGM< BGM >( BGM.BRIEFING );
 			if( !mIsDailyBonus )
 			{
 				aUIManager.BootMenu( MENU_NAME_MAIN );

@@ -30,7 +30,7 @@ public class SceneTests : WorldTest
 		Assert.Null(Menu("Menu_Main"));
 		aMark = Mark();
 		Boot(Scene.HOME);
-		Assert.DoesNotContain("BGM: play BRIEFING", Since(Since(0).ToList().LastIndexOf("Analytics: screen HOME")));
+		Assert.Equal("BGM: play BRIEFING", Since(aMark).Last(l => l.StartsWith("BGM")));
 	}
 
 	[Fact]
