@@ -46,6 +46,15 @@ public class RopeCollision : MonoBehaviour
 		ResetBones();
 	}
 
+	// 作成した折れ点も破棄
+	void OnDestroy()
+	{
+		foreach (GameObject go in mAddedBones)
+		{
+			if (go != null) Destroy(go);
+		}
+	}
+
 	// ボーンリセット
 	public void ResetBones()
 	{

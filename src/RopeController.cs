@@ -232,6 +232,15 @@ public class RopeController : MonoBehaviour
 		{
 			Object.Destroy( mRopeCollision.gameObject );
 		}
+		if( mEdgeRope != null )
+		{
+			Object.Destroy( mEdgeRope.GetComponent< QuickRope2 >().ropeEnd );
+			Object.Destroy( mEdgeRope.gameObject );
+		}
+		if( mAnchor != null )
+		{
+			Object.Destroy( mAnchor.gameObject );
+		}
         yield return null;
     }
 	

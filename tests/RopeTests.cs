@@ -98,8 +98,13 @@ public class RopeTests : WorldTest
 		Assert.False(mRope.renderer.enabled || aTail.renderer.enabled);
 		mRope.SetVisible(true);
 		Assert.True(mRope.renderer.enabled && aTail.renderer.enabled);
+		Wall(new Vector3(0, 5, 0), new Vector3(1, 1, 1));
+		Run(0.1f);
+		Assert.Equal(4, mRope.GetCollision().GetBonePoints().Length);
 		mRope.Terminate();
 		Run(0.1f);
 		Assert.Empty(Object.FindObjectsOfType<RopeCollision>());
+		Assert.Empty(Object.FindObjectsOfType<QuickRope2>());
+		Assert.Empty(Object.FindObjectsOfType<Transform>().Where(t => new[] { "RopeEnd", "RopeAnchor", "New Game Object" }.Contains(t.name)));
 	}
 }
