@@ -38,10 +38,11 @@ public class RubbleTests : WorldTest
 		aStage.RubbleCoolTimeMin = 2.0f;
 		aStage.RubbleCoolTimeMax = 2.0f;
 		ST_Singleton<ST_SceneManager>.GetInstance().RequestScene(Scene.CLIMB_DOWN);
-		while (Rubbles().Length == 0)
+		for (int i = 0; i < 150 && Rubbles().Length == 0; i++)
 		{
-			Run(0.0334f);
+			Host.RunFrame(1.0f / 30.0f);
 		}
+		Assert.Single(Rubbles());
 		Run(1.9f);
 		Assert.Single(Rubbles());
 		Run(0.2f);
