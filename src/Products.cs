@@ -12,7 +12,7 @@ using System.Collections.Generic;
 [Serializable]
 public class Product : ST_IIdentifiable<string>
 {
-	public string						ID;					// プロダクトID（AppStoreのProductィD、ストア側で設定/管理しているプロダクトIDと同じ）
+	public string						ID;					// プロダクトID（AppStoreのProductID、ストア側で設定/管理しているプロダクトIDと同じ）
 	public ProductType					Type;				// 種類
 	public int							Count;				// スロット数
 	public bool							IsConsumable;		// 消耗品ならばtrue、非消耗品ならばfalse
