@@ -32,8 +32,7 @@ public class Request : FacebookRequest
 		string keyBase = string.Format("AppRequest_{0}", iKind);
 		string message = g.GetString(keyBase + "_Message");
 		string title = g.GetString(keyBase + "_Title");
-		string dt = MakeData(iKind);
-		return new FacebookAPIs.SendRequest(message, iSendIDs, dt, title);
+		return new FacebookAPIs.SendRequest(message, iSendIDs, MakeData(iKind), title);
 	}
 
 	public static string MakeData(RequestKind iKind)
