@@ -53,7 +53,7 @@ public class RopeController : MonoBehaviour
 		QuickRope2 aQr = QuickRope2.Create( mClutchEnd.position,
 				mClutchEnd.position + Vector3.down * 20.0f, BasicRopeTypes.Mesh );
 		mEdgeRope = aQr.transform;
-		mEdgeRope.transform.parent = ST_Singleton<ST_SceneManager>.GetInstance().GetSceneRoot();
+		mEdgeRope.parent = ST_Singleton<ST_SceneManager>.GetInstance().GetSceneRoot();
 		aQr.gameObject.layer = 12;
 		aQr.GetComponent< QuickRope2Mesh >().curve = aCurve;
 		aQr.colliderRadius = 0.2f;
