@@ -41,8 +41,8 @@ public class RopeMesh : MonoBehaviour
 					Vector3 aDir = mJointPoints[ i ] - mJointPoints[ i + 1 ];
 					// Example: segment length 1.2 with jointSpacing 0.5 inserts 2 points at 0.5
 					// and 1.0 from point i. jointSpacing must be non-zero here.
-					int aWide = (int)( aDir.magnitude / jointSpacing );
-					for( int j = 0 ; j < aWide ; j++ )
+					int aInsertCount = (int)( aDir.magnitude / jointSpacing );
+					for( int j = 0 ; j < aInsertCount ; j++ )
 					{
 						Vector3 aVec = -aDir.normalized * jointSpacing * ( j + 1 );
 						aPoints.Add( mJointPoints[ i ] + aVec );
@@ -51,16 +51,16 @@ public class RopeMesh : MonoBehaviour
 			}
 			mJointPoints = aPoints.ToArray();
 		}
-		float[] Widths = new float[mJointPoints.Length];
+		float[] aWidths = new float[mJointPoints.Length];
 		for ( int i = 0 ; i < mJointPoints.Length ; i++ )
 		{
-			Widths[ i ] = mRadius;
+			aWidths[ i ] = mRadius;
 		}
 		if( mTubeRenderer != null )
 		{
 			mTubeRenderer.SetPointsAndRotations( mJointPoints, GetRotations( mJointPoints ) );
 			mTubeRenderer.SetEdgeCount( CrossSegments );
-			mTubeRenderer.SetRadiuses( Widths );
+			mTubeRenderer.SetRadiuses( aWidths );
 			mTubeRenderer.Update();
 		}
 		// Tiling grows with point count, so the texture repeats per joint rather than stretching.
